@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SplashHelper : MonoBehaviour {
+    FMOD.Studio.EventInstance sound;
+	// Use this for initialization
+	void Start () {
+        // This creates its own instance, separate from the particle manager's shared one.
+        sound = FMODUnity.RuntimeManager.CreateInstance("event:/SFX/sfx_tossimpact");
+    }
+
+    public void DoSplash()
+    {
+        ParticleManager.DoSacrificeParticles();
+        CameraManager.ShakeCamera();
+        UIGameplay.ShowGood();
+        sound.start();
+    }
+}
