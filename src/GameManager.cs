@@ -20,7 +20,6 @@ public class GameManager : MonoBehaviour {
 
     public static void StartGame()
     {
-        Beats.instance.StartBeats();
         ParticleManager.StopBossParticles();
         ParticleManager.DoSacrificeParticles();
         CameraManager.ShakeCamera(); 
@@ -31,6 +30,7 @@ public class GameManager : MonoBehaviour {
 
         PatternChecker.instance.Reset();
         Beats.instance.ResetBeats();
+        Beats.instance.StartBeats();
         BossManager.instance.ShowRandomBoss();
 
         // The logo is skipped on the first start and plays on every later one.

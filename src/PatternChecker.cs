@@ -166,6 +166,7 @@ public class PatternChecker : MonoBehaviour {
 	public void Reset() {
 		ResetAllBtns ();
 		barCounter = -1;
+		letters = string.Empty;
 		lastBeat = 1;
 		difficulty = 0;
 		wins = 0;
