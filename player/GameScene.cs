@@ -1,6 +1,5 @@
 // The host's part: builds in code the game scene that Unity would load, every object by the name
 // the scripts use. Clip lengths and sound paths are placeholders.
-using System.Collections.Generic;
 using FMODUnity;
 using UnityEngine;
 

@@ -12,6 +12,7 @@ using Xunit;
 /// </summary>
 public class Game : IDisposable {
 	public const float Step = 0.02f;
+	public static readonly string[] Buttons = { "A", "B", "C" };
 	readonly StringWriter printed = new StringWriter();
 
 	public Game() {
@@ -53,7 +54,7 @@ public class Game : IDisposable {
 		for (float t = 0; t < seconds; t += Step) {
 			if (done()) return true;
 			if (answer) {
-				foreach (string b in new[] { "A", "B", "C" }.Where(Lit)) Engine.Press(Key(b));
+				foreach (string b in Buttons.Where(Lit)) Engine.Press(Key(b));
 			}
 			Engine.Frame(Step);
 		}

@@ -86,7 +86,7 @@ public class GameTests {
 		using (Game game = new Game()) {
 			game.StartRound();
 			string letter = null;
-			Assert.True(game.Until(() => (letter = new[] { "A", "B", "C" }.FirstOrDefault(Game.Lit)) != null, 4f));
+			Assert.True(game.Until(() => (letter = Game.Buttons.FirstOrDefault(Game.Lit)) != null, 4f));
 			int mark = game.Printed.Length;
 			Engine.Click(GameObject.Find(letter));
 			game.Run(0.4f);
@@ -98,7 +98,7 @@ public class GameTests {
 			Assert.Equal("Great!", Game.Label("FeedbackMessage").text);
 			Assert.Equal("1", Game.Label("ScoreLabel").text);
 
-			string unlit = new[] { "A", "B", "C" }.First(b => !Game.Lit(b));
+			string unlit = Game.Buttons.First(b => !Game.Lit(b));
 			Engine.Press(Game.Key(unlit));
 			game.Run(Game.Step);
 			Assert.Equal("Wrong One!", Game.Label("FeedbackMessage").text);
@@ -110,7 +110,7 @@ public class GameTests {
 	public void G3_ALitButtonLeftAloneIsMissed() {
 		using (Game game = new Game()) {
 			game.StartRound();
-			Assert.True(game.Until(() => new[] { "A", "B", "C" }.Any(Game.Lit), 4f));
+			Assert.True(game.Until(() => Game.Buttons.Any(Game.Lit), 4f));
 			game.Run(0.9f);
 			Assert.True(GameManager.IsGameplay());
 			game.Run(0.2f);
@@ -183,7 +183,7 @@ public class GameTests {
 			game.StartRound();
 			Assert.True(game.Until(() => Game.Label("ScoreLabel").text == "2", 5f, true));
 			int mark = game.Printed.Length;
-			Engine.Press(Game.Key(new[] { "A", "B", "C" }.First(b => !Game.Lit(b))));
+			Engine.Press(Game.Key(Game.Buttons.First(b => !Game.Lit(b))));
 			game.Run(Game.Step);
 			string since = After(game.Printed, mark);
 			Assert.Equal(0.7f, Pitches(since).Single());
