@@ -18,6 +18,7 @@ public class Beats : MonoBehaviour {
 	private FMOD.Studio.EventInstance fmod;
 	private FMOD.Studio.EVENT_CALLBACK cb;
 	private static bool started;
+	private int markers;
 
 	public void ResetBeats() {
 		BPM = Constants.INIT_BPM;
@@ -26,7 +27,7 @@ public class Beats : MonoBehaviour {
 		SpeedupAmount = Constants.SPEED_UP_AMOUNT;
 		currentBeat = 0;
 		SetPitch (Pitch);
-		barStartTime = Time.realtimeSinceStartup;
+		barStartTime = Time.time;
 		lastBeatTime = barStartTime;
 		pred = false;
 		fmod.setParameterValue ("change", 1.00f);
@@ -37,9 +38,14 @@ public class Beats : MonoBehaviour {
 		instance = this;
 		fmod = RuntimeManager.CreateInstance ("event:/Music");
 		// Held in a field so the delegate outlives this call while FMOD uses it.
-		cb = new FMOD.Studio.EVENT_CALLBACK (StudioEventCallback);
+		cb = new FMOD.Studio.EVENT_CALLBACK (MarkerCallback);
 		fmod.setCallback (cb, FMOD.Studio.EVENT_CALLBACK_TYPE.TIMELINE_MARKER | FMOD.Studio.EVENT_CALLBACK_TYPE.PLUGIN_DESTROYED);
 		ResetBeats ();
+	}
+
+	void OnDestroy() {
+		fmod.stop (FMOD.Studio.STOP_MODE.IMMEDIATE);
+		fmod.release ();
 	}
 
 	public void End() {
@@ -49,6 +55,15 @@ public class Beats : MonoBehaviour {
 		StopBeats ();
 	}
 	
+	// FMOD calls back on its own update thread, so a marker is only counted there; Update handles it
+	// on the main thread.
+	FMOD.RESULT MarkerCallback(FMOD.Studio.EVENT_CALLBACK_TYPE type, System.IntPtr eventInstance, System.IntPtr parameters) {
+		if (type == FMOD.Studio.EVENT_CALLBACK_TYPE.TIMELINE_MARKER) {
+			System.Threading.Interlocked.Increment (ref markers);
+		}
+		return FMOD.RESULT.OK;
+	}
+
 	public FMOD.RESULT StudioEventCallback(FMOD.Studio.EVENT_CALLBACK_TYPE type, System.IntPtr eventInstance, System.IntPtr parameters)
 	{
 		if (type == FMOD.Studio.EVENT_CALLBACK_TYPE.TIMELINE_MARKER && started)
@@ -106,6 +121,9 @@ public class Beats : MonoBehaviour {
 	}
 
 	void Update() {
+		for (int n = System.Threading.Interlocked.Exchange (ref markers, 0); n > 0; n--) {
+			StudioEventCallback (FMOD.Studio.EVENT_CALLBACK_TYPE.TIMELINE_MARKER, System.IntPtr.Zero, System.IntPtr.Zero);
+		}
 		if (started) {
 			if (!pred) {
 				// At 120 BPM and ratio 0.7, PreBeat fires 0.35 s after the last marker.

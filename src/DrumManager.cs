@@ -38,8 +38,10 @@ public class DrumManager : MonoBehaviour {
 			anim["drumIn"].speed = -3;
 			anim.Play ("drumIn");
 
-			//resume the beats
-			Beats.instance.StartBeats ();
+			//resume the beats, unless the round ended while the drum was shown
+			if (GameManager.IsGameplay ()) {
+				Beats.instance.StartBeats ();
+			}
 
 			//reset the buttons
 			PatternChecker.instance.ResetAllBtns ();
@@ -49,7 +51,7 @@ public class DrumManager : MonoBehaviour {
 	public static void ResetTap(){
 		// This runs when the window closes. Zeroing both counters makes later taps ignored until a
 		// new target is set.
-		if (targetTap != tap) {
+		if (tap < targetTap) {
 			UIGameplay.ShowBad ("Not Enough!");
 		}
 		tap = 0;

@@ -21,6 +21,10 @@ public class ParticleManager : MonoBehaviour {
         impactSound = FMODUnity.RuntimeManager.CreateInstance("event:/SFX/sfx_tossimpact");
     }
 
+	void OnDestroy(){
+		impactSound.release();
+	}
+
 	void Update(){
 		// This uses unscaled time since Awake, so the eruption fires once 1.3 s in, even while
 		// game time is paused.

@@ -51,6 +51,12 @@ public class PatternChecker : MonoBehaviour {
 		Reset ();
 	}
 
+	void OnDestroy() {
+		soundA.release ();
+		soundB.release ();
+		soundC.release ();
+	}
+
 	public void AddLetter(char letter) {
 		letters += letter;
 	}
@@ -111,7 +117,8 @@ public class PatternChecker : MonoBehaviour {
 	public void Beat() {
 		if (GameManager.IsGameplay ()) {
 			//audio
-			if (lastBeat <= 3) {
+			// barCounter is -1 in the lead-in and tapping bars, where no button is highlighted.
+			if (lastBeat <= 3 && barCounter >= 0) {
 				switch (pattern.Get ()[lastBeat-1]) {
 				case 'A':
 					this.soundA.start ();

@@ -8,6 +8,11 @@ public class SplashHelper : MonoBehaviour {
         sound = FMODUnity.RuntimeManager.CreateInstance("event:/SFX/sfx_tossimpact");
     }
 
+    void OnDestroy()
+    {
+        sound.release();
+    }
+
     public void DoSplash()
     {
         ParticleManager.DoSacrificeParticles();

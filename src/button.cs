@@ -46,7 +46,7 @@ public class button : MonoBehaviour {
 			UIGameplay.ShowBad("Too Slow!");
 		}else{
 			ResetMyAnim();
-			ThrowSacrifice.Play();
+			myAnim.Play("buttonPop");
 		}
 	}
 

@@ -107,6 +107,19 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void G3_AButtonLitByPlayThisButtonIsAnswered() {
+		using (Game game = new Game()) {
+			game.StartRound();
+			GameObject.Find("A").GetComponent<button>().PlayThisButton();
+			Assert.True(Game.Lit("A"));
+			Engine.Press(Game.Key("A"));
+			game.Run(0.4f);
+			Assert.Equal("Great!", Game.Label("FeedbackMessage").text);
+			Assert.True(GameManager.IsGameplay());
+		}
+	}
+
+	[Fact]
 	public void G3_ALitButtonLeftAloneIsMissed() {
 		using (Game game = new Game()) {
 			game.StartRound();
@@ -173,6 +186,10 @@ public class GameTests {
 			} else {
 				Assert.Equal(failure, Game.Label("FeedbackMessage").text);
 				Assert.False(GameManager.IsGameplay());
+				// The ended round's beats stay stopped once the drum closes.
+				mark = game.Printed.Length;
+				game.Run(2f);
+				Assert.DoesNotContain(" pattern ", After(game.Printed, mark));
 			}
 		}
 	}

@@ -20,6 +20,13 @@ namespace FMODUnity {
 			return instance;
 		}
 
+		/// <summary>
+		/// A released instance is driven no more.
+		/// </summary>
+		internal static void Release(EventInstance instance) {
+			if (manager != null) manager.instances.Remove(instance);
+		}
+
 		void Update() {
 			foreach (EventInstance instance in instances.ToArray()) instance.Advance(Time.deltaTime);
 		}

@@ -15,6 +15,10 @@ namespace FMOD.Studio {
 		PLUGIN_DESTROYED = 2
 	}
 
+	public enum STOP_MODE {
+		IMMEDIATE
+	}
+
 	public delegate RESULT EVENT_CALLBACK(EVENT_CALLBACK_TYPE type, IntPtr eventInstance, IntPtr parameters);
 
 	public class EventInstance {
@@ -36,6 +40,16 @@ namespace FMOD.Studio {
 			return RESULT.OK;
 		}
 
+		public RESULT stop(STOP_MODE mode) {
+			playing = false;
+			return RESULT.OK;
+		}
+
+		public RESULT release() {
+			FMODUnity.RuntimeManager.Release(this);
+			return RESULT.OK;
+		}
+
 		public RESULT setPitch(float value) {
 			pitch = value;
 			return RESULT.OK;
@@ -53,7 +67,8 @@ namespace FMOD.Studio {
 		}
 
 		/// <summary>
-		/// Moves playback by the frame's time x pitch and calls back for each marker passed.
+		/// Moves playback by the frame's time x pitch and calls back for each marker passed, from a
+		/// thread of its own, as FMOD's update thread does.
 		/// </summary>
 		internal void Advance(float seconds) {
 			if (!playing) return;
@@ -62,7 +77,7 @@ namespace FMOD.Studio {
 			float spacing;
 			if (callback == null || (callbackMask & EVENT_CALLBACK_TYPE.TIMELINE_MARKER) == 0 || !FMODUnity.RuntimeManager.bankMarkers.TryGetValue(path, out spacing)) return;
 			for (long n = (long) (from / spacing) + 1; n * spacing <= position; n++) {
-				callback(EVENT_CALLBACK_TYPE.TIMELINE_MARKER, IntPtr.Zero, IntPtr.Zero);
+				System.Threading.Tasks.Task.Factory.StartNew(() => callback(EVENT_CALLBACK_TYPE.TIMELINE_MARKER, IntPtr.Zero, IntPtr.Zero), System.Threading.Tasks.TaskCreationOptions.LongRunning).Wait();
 			}
 		}
 	}

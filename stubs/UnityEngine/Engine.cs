@@ -11,6 +11,7 @@ namespace UnityEngine {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static List<KeyCode> keys = new List<KeyCode>();
 		static List<GameObject> clicks = new List<GameObject>();
+		internal static int mainThread = Environment.CurrentManagedThreadId;
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		public static void Press(KeyCode key) {
@@ -34,6 +35,7 @@ namespace UnityEngine {
 		}
 
 		public static void Frame(float seconds) {
+			mainThread = Environment.CurrentManagedThreadId;
 			Time.deltaTime = seconds;
 			Time.time += seconds;
 			Time.realtimeSinceStartup += seconds;

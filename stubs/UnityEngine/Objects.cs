@@ -91,6 +91,7 @@ namespace UnityEngine {
 		}
 
 		public static GameObject Find(string name) {
+			if (System.Environment.CurrentManagedThreadId != Engine.mainThread) throw new System.InvalidOperationException("Find can only be called from the main thread.");
 			return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 		}
 	}
