@@ -20,7 +20,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G1_StartButtonStartsARound() {
+	public void StartButtonStartsARound() {
 		using (Game game = new Game()) {
 			Engine.Click(GameObject.Find("StartButton"));
 			game.Run(0.3f);
@@ -40,7 +40,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G2_MarkersDriveTheBeatClock() {
+	public void MarkersDriveTheBeatClock() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			int mark = game.Printed.Length;
@@ -68,7 +68,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G2_SpeedUpSlowsToAQuarterFrom180Bpm() {
+	public void SpeedUpSlowsToAQuarterFrom180Bpm() {
 		using (Game game = new Game()) {
 			int mark = game.Printed.Length;
 			for (int i = 0; i < 100; i++) Beats.instance.SpeedUp();
@@ -82,7 +82,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G3_ALitButtonAnsweredScoresAndAnUnlitOneEndsTheRound() {
+	public void ALitButtonAnsweredScoresAndAnUnlitOneEndsTheRound() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			string letter = null;
@@ -107,7 +107,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G3_AButtonLitByPlayThisButtonIsAnswered() {
+	public void AButtonLitByPlayThisButtonIsAnswered() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			GameObject.Find("A").GetComponent<button>().PlayThisButton();
@@ -120,7 +120,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G3_ALitButtonLeftAloneIsMissed() {
+	public void ALitButtonLeftAloneIsMissed() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			Assert.True(game.Until(() => Game.Buttons.Any(Game.Lit), 4f));
@@ -133,7 +133,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G4_AMatchedBarScoresAndUpgradesTheBoss() {
+	public void AMatchedBarScoresAndUpgradesTheBoss() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			GameObject boss = ShownBoss();
@@ -155,7 +155,7 @@ public class GameTests {
 	[InlineData(-1, "Not Enough!")]
 	[InlineData(0, null)]
 	[InlineData(1, "Too Much!")]
-	public void G5_TheDrumPeriodTakesExactlyTheTapsAsked(int extra, string failure) {
+	public void TheDrumPeriodTakesExactlyTheTapsAsked(int extra, string failure) {
 		using (Game game = new Game()) {
 			game.StartRound();
 			UILabel message = Game.Label("TapMessage");
@@ -195,7 +195,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G6_TheRoundEndKeepsTheBestScore() {
+	public void TheRoundEndKeepsTheBestScore() {
 		using (Game game = new Game()) {
 			game.StartRound();
 			Assert.True(game.Until(() => Game.Label("ScoreLabel").text == "2", 5f, true));
@@ -235,7 +235,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G7_EachRoundShowsAnotherBossAndStage4ShowsTheNext() {
+	public void EachRoundShowsAnotherBossAndStage4ShowsTheNext() {
 		using (Game game = new Game()) {
 			GameObject last = null;
 			for (int round = 0; round < 12; round++) {
@@ -266,7 +266,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void G8_TheBossErruptsOnceAndLindaClimbs() {
+	public void TheBossEruptsOnceAndLindaClimbs() {
 		using (Game game = new Game()) {
 			Transform linda = GameObject.Find("Linda").transform;
 			Assert.True(linda.position.y < -2.9f);

@@ -24,7 +24,7 @@ public class SamplesTests {
 	}
 
 	[Fact]
-	public void S1_EquipItemsEquipsTheKnownIdsAndRemovesItself() {
+	public void EquipItemsEquipsTheKnownIdsAndRemovesItself() {
 		InvEquipment hero = Hero();
 		InvGameItem sword = hero.GetItem(InvBaseItem.Slot.Weapon);
 		InvGameItem shield = hero.GetItem(InvBaseItem.Slot.Shield);
@@ -43,7 +43,7 @@ public class SamplesTests {
 	}
 
 	[Fact]
-	public void S2_EquipRandomItemEquipsAnItemOfTheFirstDatabaseOnAClick() {
+	public void EquipRandomItemEquipsAnItemOfTheFirstDatabaseOnAClick() {
 		InvEquipment hero = Hero();
 		InvBaseItem.Slot[] slots = { InvBaseItem.Slot.Weapon, InvBaseItem.Slot.Shield, InvBaseItem.Slot.Head };
 		InvGameItem[] before = slots.Select(hero.GetItem).ToArray();
@@ -63,7 +63,7 @@ public class SamplesTests {
 	}
 
 	[Fact]
-	public void S3_TheAttachmentPointFollowsTheEquippedPrefab() {
+	public void TheAttachmentPointFollowsTheEquippedPrefab() {
 		InvEquipment hero = Hero();
 		Assert.Equal(new[] { "SwordModel(Clone)" }, Held("RightHand"));
 		GameObject copy = GameObject.Find("SwordModel(Clone)");
@@ -77,7 +77,7 @@ public class SamplesTests {
 	}
 
 	[Fact]
-	public void S4_ASlotClickSwapsTheItemInHand() {
+	public void ASlotClickSwapsTheItemInHand() {
 		InvEquipment hero = Hero();
 		UIItemStorage backpack = GameObject.Find("Backpack").GetComponent<UIItemStorage>();
 		InvGameItem sword = hero.GetItem(InvBaseItem.Slot.Weapon);
@@ -101,7 +101,7 @@ public class SamplesTests {
 	}
 
 	[Fact]
-	public void S5_UIViewportFitsTheHudCameraBetweenTheCorners() {
+	public void UIViewportFitsTheHudCameraBetweenTheCorners() {
 		Hero();
 		Camera hud = GameObject.Find("HUD Camera").GetComponent<Camera>();
 		Assert.Equal(new Rect(0.26f, 0.4f, 0.32f, 0.3f), hud.rect);
