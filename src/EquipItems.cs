@@ -25,8 +25,8 @@ public class EquipItems : MonoBehaviour
 			InvEquipment eq = GetComponent<InvEquipment>();
 			if (eq == null) eq = gameObject.AddComponent<InvEquipment>();
 
-			// Let's create 'length' number of items to show how this works
-			int length = 12;
+			// The number of quality levels an item can get
+			int qualityLevels = 12;
 
 			// Go through all item IDs
 			for (int i = 0, imax = itemIDs.Length; i < imax; ++i)
@@ -39,7 +39,7 @@ public class EquipItems : MonoBehaviour
 				{
 					InvGameItem item = new InvGameItem(id, baseItem);
 					// Random.Range excludes 12, so quality is 0 to 11 cast to the enum.
-					item.quality = (InvGameItem.Quality)Random.Range(0, length);
+					item.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 					item.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 					eq.Equip(item);
 				}

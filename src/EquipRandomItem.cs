@@ -21,12 +21,12 @@ public class EquipRandomItem : MonoBehaviour
 		List<InvBaseItem> items = InvDatabase.list[0].items;
 		if (items.Count == 0) return;
 
-		int length = 12;
+		int qualityLevels = 12;
 		int randomIndex = Random.Range(0, items.Count);
 		InvBaseItem baseItem = items[randomIndex];
 		InvGameItem newItem = new InvGameItem(randomIndex, baseItem);
 		// Quality is 0 to 11, since Random.Range excludes 12.
-		newItem.quality = (InvGameItem.Quality)Random.Range(0, length);
+		newItem.quality = (InvGameItem.Quality)Random.Range(0, qualityLevels);
 		newItem.itemLevel = NGUITools.RandomRange(baseItem.minItemLevel, baseItem.maxItemLevel);
 		equipment.Equip(newItem);
 	}
