@@ -34,7 +34,7 @@ public class InvAttachmentPoint : MonoBehaviour
 			{
 				Transform t = transform;
 
-				mChild = Instantiate(mPrefab, t.position, t.rotation) as GameObject;
+				mChild = Instantiate(mPrefab, t.position, t.rotation);
 				Transform ct = mChild.transform;
 				// After parenting, local values are reset so the child sits exactly on this point
 				// at unit scale.
