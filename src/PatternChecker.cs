@@ -89,7 +89,7 @@ public class PatternChecker : MonoBehaviour {
 			}
 
 			//evaluate on the last beat so they have a chance to type out their answer
-			if (lastBeat == 4 && barCounter >= 0 && barCounter < 4) {
+			if (lastBeat == 4 && barCounter >= 0 && barCounter < barPeriod) {
 				// Needs an exact match. A wrong bar only clears the typed letters.
 				if (letters == pattern.Get ()) {
 					UIGameplay.ShowGood ();
